@@ -1,0 +1,81 @@
+using UnityEngine;
+using UnityStandardAssets.Vehicles.Car;
+
+/// <summary>
+/// Standard Assets AI car that stays frozen (kinematic, with controllers and audio off) until the
+/// player enters its trigger.
+/// </summary>
+public class TrafficControler : MonoBehaviour {
+    GameObject instance;
+    AudioSource[] audioSource;
+	void Start () {
+		instance = gameObject;
+
+        // For the first 2 seconds the car runs normally. After that, ActiveNow freezes it.
+        Invoke("ActiveNow", 2f);
+
+        // A "sounds" value of 1 means sound is switched off.
+        if (PlayerPrefs.GetInt("sounds") == 1)
+        {
+           instance.GetComponent<CarAudio>().enabled = false;
+        }
+	}
+    void ActiveNow()
+    {
+       
+        // audioSource is filled only here, so SetValues depends on ActiveNow having run first.
+        audioSource = instance.GetComponents<AudioSource>();
+        SetValues(false);
+    }
+
+    void SetValues(bool isActive)
+    {
+        if (isActive)
+        {
+            instance.GetComponent<Rigidbody>().isKinematic = false;
+            instance.GetComponent<CarController>().enabled = true;
+            instance.GetComponent<CarAIControl>().enabled = true;
+            if (PlayerPrefs.GetInt("sounds") != 1)
+            {
+                instance.GetComponent<CarAudio>().enabled = true;
+            }
+            instance.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().enabled = true;
+            instance.GetComponent<CarSelfRighting>().enabled = true;
+
+            for (int i = 0; i < audioSource.Length; i++)
+            {
+                audioSource[i].enabled = true;
+            }
+        }
+        else
+        {
+            instance.GetComponent<Rigidbody>().isKinematic = true;
+            instance.GetComponent<CarController>().enabled = false;
+            instance.GetComponent<CarAIControl>().enabled = false;
+            // Always turned off here. It is turned back on only when "sounds" is not 1.
+            instance.GetComponent<CarAudio>().enabled = false;
+            instance.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().enabled = false;
+            instance.GetComponent<CarSelfRighting>().enabled = false;
+
+            for (int i = 0; i < audioSource.Length; i++)
+            {
+                audioSource[i].enabled = false;
+            }
+        }
+    }
+
+    void OnTriggerEnter(Collider coll)
+    {
+        if (coll.gameObject.tag ==  "Player")
+        {
+            SetValues(true);
+        }
+    }
+    void OnTriggerExit(Collider coll)
+    {
+        if (coll.gameObject.tag == "Player")
+        {
+            SetValues(false);
+        }
+    }
+}
