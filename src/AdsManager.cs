@@ -478,6 +478,11 @@ public class AdsManager : MonoBehaviour
 
         //Create Interstitial
         interstitial = new GoogleMobileAds.Api.InterstitialAd(addIntersial);
+        interstitial.OnAdLoaded += HandleOnAdLoaded;
+        interstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
+        interstitial.OnAdOpening += HandleOnAdOpened;
+        interstitial.OnAdClosed += HandleOnAdClosed;
+        interstitial.OnAdLeavingApplication += HandleOnAdLeavingApplication;
 
         //set ads for userconsent
         AdRequest request = null;

@@ -209,11 +209,13 @@ public static class AppLovin
     public static void PreloadInterstitial()
     {
         interstitial = SdkKey != "";
+        Console.WriteLine("[ad] AppLovin interstitial " + (interstitial ? "loaded" : "failed to load"));
         Send(interstitial ? "LOADEDINTER" : "LOADINTERFAILED");
     }
     public static void LoadRewardedInterstitial()
     {
         rewarded = SdkKey != "";
+        Console.WriteLine("[ad] AppLovin rewarded video " + (rewarded ? "loaded" : "failed to load"));
         Send(rewarded ? "LOADEDREWARDED" : "LOADREWARDEDFAILED");
     }
     public static bool IsIncentInterstitialReady() => rewarded;
