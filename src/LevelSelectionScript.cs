@@ -88,7 +88,16 @@ public class LevelSelectionScript : MonoBehaviour
 
     public void WatchVideoToUnlock(int levelnum)
     {
-       
+        if (AdsManager.instance.CheckRewardedVideoIsAvailable())
+        {
+            AdsManager.instance.ShowRewardedVideo();
+            StartCoroutine(VideoShown(levelnum));
+        }
+        else
+        {
+            videoWarningText.SetActive(true);
+            Invoke("DisableText", 2f);
+        }
     }
 
     void DisableText()
@@ -99,7 +108,8 @@ public class LevelSelectionScript : MonoBehaviour
     IEnumerator VideoShown(int num)
     {
         yield return new WaitForSeconds(0.1f);
-        
+        PlayerPrefs.SetInt("unlocklevelno" + num, 1);
+        SetLock();
     }
 
     public void BackClicked(GameObject obj)

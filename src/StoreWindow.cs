@@ -7,12 +7,14 @@ public class StoreWindow : MonoBehaviour
     public string[] itemIds;
     public int[] itemValues;
     public Text CashText;
-    public string CashPreferenceName = "Cash";
+    public string CashPreferenceName = "cash";
     private void OnEnable()
     {
+        InAppManager.OnPurchaseSuccess += StoreItemsPurchase;
     }
     private void OnDisable()
     {
+        InAppManager.OnPurchaseSuccess -= StoreItemsPurchase;
     }
     public void StoreItemsPurchase(string itemname, string itemId)
     {

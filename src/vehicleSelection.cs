@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
+using AdvancedInAppPurchaseSystem;
 /// <summary>
 /// Garage screen: shows one vehicle child at a time with its lock state, stat bars and cash
 /// purchase.
@@ -31,10 +32,11 @@ public class vehicleSelection : MonoBehaviour
     public GameObject[] rewardedVideoBtn;
     private void OnEnable()
     {
-        
+        InAppManager.OnPurchaseSuccess += UnLockAllBuses;
     }
     private void OnDisable()
     {
+        InAppManager.OnPurchaseSuccess -= UnLockAllBuses;
     }
     void Start()
     {
