@@ -280,7 +280,7 @@ public static class Scenes
         Obj("Audio", bus);
         var seats = Obj("Passenger", bus);
         for (int k = 0; k < 3; k++) Obj("Seated" + k, seats, false);
-        At(Obj("Door", bus, true, "door"), 0, 0, -2.8f).AddComponent<Animator>();
+        work.Door = At(Obj("Door", bus, true, "door"), 0, 0, -2.8f).AddComponent<Animator>();
         return bus;
     }
 

@@ -48,6 +48,7 @@ public class GameControl : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        Constants.LevelOver = false;
         if (PlayerPrefs.GetInt("transmission") == 1)
         {
             HandBreak.SetActive(true);

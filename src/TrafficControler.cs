@@ -10,6 +10,7 @@ public class TrafficControler : MonoBehaviour {
     AudioSource[] audioSource;
 	void Start () {
 		instance = gameObject;
+        audioSource = instance.GetComponents<AudioSource>();
 
         // For the first 2 seconds the car runs normally. After that, ActiveNow freezes it.
         Invoke("ActiveNow", 2f);
@@ -22,9 +23,6 @@ public class TrafficControler : MonoBehaviour {
 	}
     void ActiveNow()
     {
-       
-        // audioSource is filled only here, so SetValues depends on ActiveNow having run first.
-        audioSource = instance.GetComponents<AudioSource>();
         SetValues(false);
     }
 

@@ -58,8 +58,8 @@ public class VehicleManager : MonoBehaviour {
     }
     public void NextVehicle()
     {
-        // Wraps to 0 after the last child. The previous vehicle is not deactivated or untagged
-        // here.
+        // Wraps to 0 after the last child. The previous vehicle is deactivated first.
+        selectedVehicle.SetActive(false);
         if (vehiclenum < transform.childCount - 1)
         {
             vehiclenum += 1;

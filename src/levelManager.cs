@@ -50,7 +50,6 @@ public class LevelManager : MonoBehaviour
         StartCoroutine(objectivedisappear());
        
         transform.GetChild(LevelNumber-1).gameObject.SetActive(true);
-        TotalsParking=2;
         }
         else
         {
@@ -58,5 +57,6 @@ public class LevelManager : MonoBehaviour
         objectivedialoge.transform.GetChild(0).transform.GetChild(0).GetComponent<Text>().text="Practice your driving skills and get ready for army challenges.";
         StartCoroutine(objectivedisappear());
         }
+        SetParking(2);
     }
 }

@@ -40,5 +40,6 @@ public class SceneTests : Play
         Assert.Equal("Bus1", bus.name);
         Assert.Equal(GameObject.Find("Level3").transform.GetChild(0).position, bus.transform.position);
         Assert.True(Shown("ObjectiveDialog"));
+        Assert.DoesNotContain("Exception", Printed);
     }
 }
