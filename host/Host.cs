@@ -49,7 +49,7 @@ public static class Host
                 case "enter": Touch("OnTriggerEnter", arg); break;
                 case "stay": Touch("OnTriggerStay", arg); break;
                 case "exit": Touch("OnTriggerExit", arg); break;
-                case "hit": Hit(arg); break;
+                case "hit": Touch("OnCollisionEnter", arg); break;
                 default: Press(words[0], arg); break;
             }
         }
@@ -86,7 +86,7 @@ public static class Host
         Engine.Call(component, method.Name, args);
     }
 
-    /// <summary>A trigger message between the player's bus and the first active object with the tag, to both sides.</summary>
+    /// <summary>A trigger or collision message between the player's bus and the first active object with the tag, to both sides.</summary>
     static void Touch(string message, string tag)
     {
         var bus = GameObject.FindGameObjectWithTag("Player");
@@ -96,21 +96,9 @@ public static class Host
             Console.WriteLine("no active Player and " + tag);
             return;
         }
-        bus.SendMessage(message, other.GetComponent<Collider>());
-        other.SendMessage(message, bus.GetComponent<Collider>());
-    }
-
-    static void Hit(string tag)
-    {
-        var bus = GameObject.FindGameObjectWithTag("Player");
-        var other = GameObject.FindGameObjectWithTag(tag);
-        if (bus == null || other == null)
-        {
-            Console.WriteLine("no active Player and " + tag);
-            return;
-        }
-        bus.SendMessage("OnCollisionEnter", new Collision { gameObject = other });
-        other.SendMessage("OnCollisionEnter", new Collision { gameObject = bus });
+        object From(GameObject o) => message == "OnCollisionEnter" ? new Collision { gameObject = o } : o.GetComponent<Collider>();
+        bus.SendMessage(message, From(other));
+        other.SendMessage(message, From(bus));
     }
 
     /// <summary>The active objects with their texts, fills, slider values, inputs and playing sounds, then the PlayerPrefs.</summary>
