@@ -235,7 +235,7 @@ public static class Scenes
     /// <summary>A bus stop: the four corner triggers under its first child, a marker, and three waiting passengers.</summary>
     static void Stop(int i, GameObject parent, GameObject dollar, Text cash)
     {
-        var stop = At(Obj("Stop" + i, parent, false), 8, 0, 10 * i - 10);
+        var stop = At(Obj("Stop" + i, parent, false), 5, 0, 3 * i - 5);
         var area = Obj("Area", stop);
         for (int k = 1; k <= 4; k++) At(Obj("Corner" + k, area, true, "park" + k), k % 2 == 0 ? -1 : 1, 0, k <= 2 ? 2 : -2).AddComponent<Collider>();
         Obj("Marker", stop);

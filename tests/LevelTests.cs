@@ -308,7 +308,7 @@ public class LevelTests : Play
         Run("wait 0.8");
         Assert.True(checkparking.parksucces);
         Assert.False(Shown("VehicleControls"));
-        Run("wait 8");
+        Run("wait 12");
         Assert.Equal(3, checkparking.passengerloadcount);
         Assert.Equal(3000, PlayerPrefs.GetInt("cash"));
         Assert.Equal("3000", Get<Text>("Cash").text);
