@@ -8,12 +8,6 @@ public class GarageTests : Play
 {
     static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
-    static void NoVideo()
-    {
-        AppLovin.SdkKey = "";
-        AppLovin.LoadRewardedInterstitial();
-    }
-
     void OpenGarage(int cash = 0)
     {
         PlayerPrefs.SetInt("cash", cash);

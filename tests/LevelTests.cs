@@ -245,8 +245,7 @@ public class LevelTests : Play
     public void FuelWithNoVideoGoesOnAndRunsOutToAFail()
     {
         StartLevel();
-        AppLovin.SdkKey = "";
-        AppLovin.LoadRewardedInterstitial();
+        NoVideo();
         Get<TimeerScript>("Timer").levelsMin[0] = 1;
         Drive();
         Run("wait 51.1");

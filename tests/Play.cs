@@ -32,6 +32,13 @@ public abstract class Play : IDisposable
 
     protected static bool Shown(string name) => GameObject.Find(name) != null;
 
+    /// <summary>AppLovin has no rewarded video from now on.</summary>
+    protected static void NoVideo()
+    {
+        AppLovin.SdkKey = "";
+        AppLovin.LoadRewardedInterstitial();
+    }
+
     /// <summary>The menu answered, then level selection, then the level chosen.</summary>
     protected static void StartLevel(int level = 1) =>
         Run("AdsManager.SetGDPRActivation true", "load 2", "LevelSelectionScript.LevelSelect " + level, "wait 0.1");
