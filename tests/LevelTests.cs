@@ -34,7 +34,7 @@ public class LevelTests : Play
         Assert.Equal("800", Get<Text>("Cash").text);
         Assert.Equal("ChaseView", Cam);
         Assert.Same(Bus, Get<bl_MiniMap>("MiniMap").m_Target);
-        Assert.Null(Bus.transform.Find("Audio").gameObject.activeSelf ? "audio on" : null);
+        Assert.False(Bus.transform.Find("Audio").gameObject.activeSelf);
         Assert.True(Shown("Gears") && !Shown("HandBrake"));
         Assert.Equal(LightShadows.None, Get<Light>("Directional Light").shadows);
         Run("GameControl.RaceButtonPressed");
