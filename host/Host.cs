@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using EVP;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -13,7 +14,7 @@ public static class Host
 {
     static void Main()
     {
-        Console.WriteLine("Commands: <Component>.<Method> [argument], key <KeyCode>, wait <seconds>, enter|stay|exit|hit <tag>, load <index>, show, quit");
+        Console.WriteLine("Commands: <Component>.<Method> [argument], key <KeyCode>, wait <seconds>, enter|stay|exit|hit <tag>, load <index>, slide <object> <value>, show, quit");
         Start();
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
@@ -46,6 +47,7 @@ public static class Host
                 case "show": Show(); return;
                 case "key": Engine.PressKey(Enum.Parse<KeyCode>(arg)); break;
                 case "load": SceneManager.LoadScene(int.Parse(arg)); break;
+                case "slide": GameObject.Find(arg.Split(' ')[0]).GetComponent<Slider>().value = float.Parse(arg.Split(' ')[1], CultureInfo.InvariantCulture); break;
                 case "enter": Touch("OnTriggerEnter", arg); break;
                 case "stay": Touch("OnTriggerStay", arg); break;
                 case "exit": Touch("OnTriggerExit", arg); break;
@@ -101,23 +103,32 @@ public static class Host
         other.SendMessage(message, From(bus));
     }
 
-    /// <summary>The active objects with their texts, fills, slider values, inputs and playing sounds, then the PlayerPrefs.</summary>
+    /// <summary>The active objects with their texts, fills, slider values, inputs, playing sounds, places, camera target,
+    /// animator bools, traffic state and switched-off components, then the PlayerPrefs.</summary>
     static void Show()
     {
         Console.WriteLine($"scene {SceneManager.GetActiveScene().buildIndex}, time scale {Time.timeScale}");
         foreach (var o in Engine.objects.Where(o => o.activeInHierarchy))
         {
             var values = new List<string>();
+            string at = "at " + o.transform.position;
             foreach (var c in o.GetComponents<Component>())
                 switch (c)
                 {
+                    case Behaviour b when !b.enabled: values.Add("off " + b.GetType().Name); break;
+                    case Rigidbody r: values.Add(at); if (r.isKinematic) values.Add("kinematic"); break;
+                    case NavMeshAgent n: values.AddRange(new[] { at, $"speed {n.speed:0.##}" }); break;
+                    case characterMovement: values.Add(at); break;
+                    case SmoothFollow1 f: values.Add(at); if (f.target != null) values.Add("following " + PathOf(f.target)); break;
+                    case Animator a when a.bools.ContainsValue(true): values.Add("animator " + string.Join(" ", a.bools.Where(p => p.Value).Select(p => p.Key))); break;
+                    case rotateTyres r when !r.isRotate: values.Add("not turning"); break;
                     case Text t: values.Add($"\"{t.text}\""); break;
                     case Image i: values.Add($"fill {i.fillAmount:0.##}"); break;
                     case Slider s: values.Add($"value {s.value:0.##} of {s.maxValue:0.##}"); break;
                     case AudioSource a when a.isPlaying: values.Add("playing " + (a.clip?.name ?? o.name) + (a.mute ? " (muted)" : "")); break;
                     case VehicleStandardInput v: values.Add($"steer {v.steerInput:0.##}, forward {v.forwardInput}, reverse {v.reverseInput}, handbrake {v.handbrakeInput}"); break;
                 }
-            Console.WriteLine(PathOf(o.transform) + (values.Count > 0 ? ": " + string.Join(", ", values) : ""));
+            Console.WriteLine(PathOf(o.transform) + (values.Count > 0 ? ": " + string.Join(", ", values.Distinct()) : ""));
         }
         Console.WriteLine("PlayerPrefs: " + string.Join(", ", PlayerPrefs.prefs.OrderBy(p => p.Key).Select(p => p.Key + "=" + p.Value)));
     }

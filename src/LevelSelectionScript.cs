@@ -59,6 +59,7 @@ public class LevelSelectionScript : MonoBehaviour
     public void LockClicked()
     {
         sound.ButtonClickSound();
+        lockDialog.SetActive(true);
     }
     public void LockDialogeOkBtn(GameObject obj)
     {

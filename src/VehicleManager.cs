@@ -72,6 +72,7 @@ public class VehicleManager : MonoBehaviour {
         selectedVehicle = transform.GetChild(vehiclenum).gameObject;
         selectedVehicle.SetActive(true);
         selectedVehicle.tag = "Player";
+        selectedVehicleAudio = selectedVehicle.transform.Find("Audio").gameObject;
         campos.SetDefaultCam(selectedVehicle);
         controls.setDefaultControls(selectedVehicle);
     }
@@ -84,7 +85,7 @@ public class VehicleManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Uses the Audio child captured in Start, and the vehicle needs an EVP.VehicleAudio component.
+    /// Uses the Audio child of the bus driven now, and the vehicle needs an EVP.VehicleAudio component.
     /// </summary>
     public void PauseVehicleSounds(bool isOn)
     {

@@ -70,7 +70,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         /// <summary>The length of the state it plays, as its animation clip would give it.</summary>
         public float stateLength = 1;
         public void SetBool(string name, bool value) => bools[name] = value;

@@ -188,8 +188,9 @@ public class GarageTests : Play
     public void LockDialogOkAndOtherAppLinks()
     {
         Run("load 2");
-        GameObject.Find("Canvas").transform.Find("LockDialog").gameObject.SetActive(true);
-        Run("LevelSelectionScript.LockClicked", "LevelSelectionScript.LockDialogeOkBtn", "LevelSelectionScript.OpenOtherUrl https://store.example/other");
+        Run("LevelSelectionScript.LockClicked");
+        Assert.True(Shown("LockDialog"));
+        Run("LevelSelectionScript.LockDialogeOkBtn", "LevelSelectionScript.OpenOtherUrl https://store.example/other");
         Assert.False(Shown("LockDialog"));
         Assert.Contains("[url] https://store.example/other", Printed);
     }

@@ -435,10 +435,10 @@ public class LevelTests : Play
         Assert.False(Shown("Bus0"));
         Run("VehicleManager.StopVehicle true");
         Assert.True(Bus.GetComponent<Rigidbody>().isKinematic);
-        Run("VehicleManager.PauseVehicleSounds false");
-        Assert.False(Bus.GetComponent<VehicleAudio>().enabled);
         Run("LevelManager.SetParking 1");
         Assert.Equal(1, LevelManager.TotalsParking);
         Assert.True(LevelManager.lastparking.activeSelf);
+        Run("hit over");
+        Assert.False(Bus.GetComponent<VehicleAudio>().enabled || Shown("Audio"));
     }
 }

@@ -184,8 +184,7 @@ public class MenuTests : Play
         Assert.Equal(1, PlayerPrefs.GetInt("shadows"));
         Assert.Equal(3, QualitySettings.GetQualityLevel());
         Assert.Equal(1, PlayerPrefs.GetInt("transmission"));
-        GameObject.Find("TiltSensitivity").GetComponent<Slider>().value = 1.75f;
-        Run("GameSettings.TiltSensitivity");
+        Run("slide TiltSensitivity 1.75", "GameSettings.TiltSensitivity");
         Assert.Equal(1.75f, PlayerPrefs.GetFloat("tiltsens"));
     }
 
