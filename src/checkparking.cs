@@ -68,6 +68,7 @@ public class checkparking : MonoBehaviour
                 campos.SetDefaultCam(gameObject);
                 parksucces = true;
                 done1 = true;
+                StartCoroutine(characterDelay());
             }
         }
         if (passengerloadcount >= LevelManager.passenger && !parksucces)
@@ -78,7 +79,6 @@ public class checkparking : MonoBehaviour
         }
         if (parksucces)
         {
-            StartCoroutine(characterDelay());
             parkingobj.transform.GetChild(0).gameObject.SetActive(false);
             parkingobj.transform.GetChild(1).gameObject.SetActive(false);
             controls.SetActive(false);
@@ -104,8 +104,8 @@ public class checkparking : MonoBehaviour
         yield return new WaitForSeconds(1.0f);
         if(count<2)
         {
-             StartCoroutine(characterDelay());
              count++;
+             StartCoroutine(characterDelay());
         }
         else
         {

@@ -307,6 +307,8 @@ public class LevelTests : Play
         Run("wait 0.8");
         Assert.True(checkparking.parksucces);
         Assert.False(Shown("VehicleControls"));
+        Run("wait 1.2");
+        Assert.False(Get<characterMovement>("Passenger2").enabled);
         Run("wait 12");
         Assert.Equal(3, checkparking.passengerloadcount);
         Assert.Equal(3000, PlayerPrefs.GetInt("cash"));
