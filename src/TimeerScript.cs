@@ -55,7 +55,10 @@ public class TimeerScript : MonoBehaviour
         // Stops the countdown so it and the refill don't change the bar at the same time. The
         // refill climbs from the current bar value to the max.
         StopAllCoroutines();
-        min = levelsMin[LevelManager.LevelNumber - 1];
+        if (ModeSelection.FreeMoode == false)
+            min = levelsMin[LevelManager.LevelNumber - 1];
+        else
+            min = 29f;
         sec = min * 60;
         percentgText.color = Color.green;
         StartCoroutine(FuelBarFill());

@@ -61,6 +61,8 @@ public class LevelTests : Play
         Assert.False(Shown("Level4"));
         Drive();
         Assert.Equal(29 * 60, Get<Slider>("TimeBar").maxValue);
+        Run("wait 1", "GameControl.FuelWatchVideo", "wait 4");
+        Assert.Equal("99%", Get<Text>("Percent").text);
     }
 
     [Theory]
