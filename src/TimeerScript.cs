@@ -125,8 +125,9 @@ public class TimeerScript : MonoBehaviour
             }
             else
             {
-                // The loop does not exit, so this runs again every second while sec stays at zero.
+                // The fuel is out: the level fails once and the countdown ends.
                 gamecond.LevelFail();
+                yield break;
             }
         }
 
