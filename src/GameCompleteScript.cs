@@ -95,7 +95,7 @@ public class GameCompleteScript : MonoBehaviour
           if (done==false)
         {
             Debug.Log("Time up");
-            LevelFailDialog.SetActive(true);
+            TimeUpDialog.SetActive(true);
             Constants.LevelOver = true;
             Time.timeScale=0f;
             AudioListener.volume = 0f;
