@@ -70,6 +70,7 @@ public class VehicleManager : MonoBehaviour {
         }
 
         selectedVehicle = transform.GetChild(vehiclenum).gameObject;
+        vNo = vehiclenum;
         selectedVehicle.SetActive(true);
         selectedVehicle.tag = "Player";
         selectedVehicleAudio = selectedVehicle.transform.Find("Audio").gameObject;
