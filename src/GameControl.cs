@@ -33,6 +33,7 @@ public class GameControl : MonoBehaviour
     public static Action<bool>      door;
     public static Action<bool>      BusDoorEvent;
     bool                            isactive;
+    GameObject                      activeSignalBtn;
     public static GameControl       gameController;
     public GameObject               vehicleUiControls;
     public GameObject               fuelDialoge;
@@ -402,7 +403,7 @@ public class GameControl : MonoBehaviour
 
     public void leftSignal(GameObject btn)
     {
-        ResetSignalLights();
+        ResetSignalLights(leftSignalActiveBtn);
         if (isactive)
         {
             carsignals.SetActive(true);
@@ -412,7 +413,7 @@ public class GameControl : MonoBehaviour
     }
     public void rightSignal(GameObject btn)
     {
-        ResetSignalLights();
+        ResetSignalLights(rightSignalActiveBtn);
         if (isactive)
         {
             carsignals.SetActive(true);
@@ -422,7 +423,7 @@ public class GameControl : MonoBehaviour
     }
     public void ParkingSignal(GameObject btn)
     {
-        ResetSignalLights();
+        ResetSignalLights(parkingSignalActiveBtn);
         if (isactive)
         {
             carsignals.transform.GetChild(0).gameObject.SetActive(true);
@@ -431,10 +432,12 @@ public class GameControl : MonoBehaviour
             StartCoroutine(Signalactivated(carsignals.gameObject, parkingSignalActiveBtn));
         }
     }
-    void ResetSignalLights()
+    void ResetSignalLights(GameObject signalbtn)
     {
         StopAllCoroutines();
-        isactive=!isactive;
+        // A second press of the same signal turns it off; another signal takes its place.
+        isactive=!isactive || activeSignalBtn!=signalbtn;
+        activeSignalBtn=signalbtn;
         carsignals.transform.GetChild(0).gameObject.SetActive(false);
         carsignals.transform.GetChild(1).gameObject.SetActive(false);
         leftSignalActiveBtn.SetActive(false);

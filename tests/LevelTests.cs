@@ -149,8 +149,8 @@ public class LevelTests : Play
         Assert.False(Shown("LeftIndicator") || Shown("LeftIndicatorOn"));
         Run("GameControl.ParkingSignal");
         Assert.True(Shown("LeftIndicator") && Shown("RightIndicator") && Shown("HazardOn"));
-        Run("GameControl.rightSignal", "wait 1");
-        Assert.False(Shown("RightIndicator") || Shown("RightIndicatorOn"));
+        Run("GameControl.rightSignal");
+        Assert.True(Shown("RightIndicatorOn") && !Shown("LeftIndicator") && !Shown("HazardOn"));
     }
 
     [Fact]
