@@ -53,6 +53,8 @@ public class AdsManager : MonoBehaviour
     public AudienceNetwork.AdPosition FB_BannerAdViewPosition = AudienceNetwork.AdPosition.TOP;
     void Awake()
     {
+        if (instance != null)
+            Destroy(instance.gameObject);
         instance = this;
 
         DontDestroyOnLoad(gameObject);
@@ -181,6 +183,11 @@ public class AdsManager : MonoBehaviour
         {
 
             Debug.Log("Loading interstitial ad...");
+
+            if (interstitialAd_FB != null)
+            {
+                interstitialAd_FB.Dispose();
+            }
 
             // Create the interstitial unit with a placement ID (generate your own on the Facebook app settings).
             // Use different ID for each ad placement in your app.
@@ -477,6 +484,7 @@ public class AdsManager : MonoBehaviour
         }
 
         //Create Interstitial
+        if (interstitial != null) { interstitial.Destroy(); }
         interstitial = new GoogleMobileAds.Api.InterstitialAd(addIntersial);
         interstitial.OnAdLoaded += HandleOnAdLoaded;
         interstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
