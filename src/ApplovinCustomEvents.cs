@@ -1,9 +1,13 @@
 using UnityEngine;
 
 public class ApplovinCustomEvents : MonoBehaviour {
+    static ApplovinCustomEvents instance;
 
     // Use this for initialization
     void Start () {
+        if (instance != null)
+            Destroy(instance.gameObject);
+        instance = this;
         DontDestroyOnLoad(gameObject);
 	}
 	
