@@ -314,7 +314,8 @@ public class GameControl : MonoBehaviour
         sound.ButtonClickSound();
         Time.timeScale=1f;
         AudioListener.volume = 1f;
-        PlayerPrefs.SetInt("levelno",PlayerPrefs.GetInt("levelno")-1);
+        // Completing level 15 saved level 1, so its replay goes back to 15.
+        PlayerPrefs.SetInt("levelno",PlayerPrefs.GetInt("levelno")==1 ? 15 : PlayerPrefs.GetInt("levelno")-1);
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
     public void MainMenuClicked(GameObject obj)

@@ -346,6 +346,8 @@ public class LevelTests : Play
         StartLevel(15);
         Run("GameCompleteScript.LevelComplete");
         Assert.Equal(1, PlayerPrefs.GetInt("levelno"));
+        Run("GameControl.LevelCompleteRestart");
+        Assert.True(Shown("Level15"));
     }
 
     [Fact]
