@@ -6,11 +6,9 @@ using UnityStandardAssets.Vehicles.Car;
 /// player enters its trigger.
 /// </summary>
 public class TrafficControler : MonoBehaviour {
-    GameObject instance;
     AudioSource[] audioSource;
 	void Start () {
-		instance = gameObject;
-        audioSource = instance.GetComponents<AudioSource>();
+        audioSource = GetComponents<AudioSource>();
 
         // For the first 2 seconds the car runs normally. After that, ActiveNow freezes it.
         Invoke("ActiveNow", 2f);
@@ -18,7 +16,7 @@ public class TrafficControler : MonoBehaviour {
         // A "sounds" value of 1 means sound is switched off.
         if (PlayerPrefs.GetInt("sounds") == 1)
         {
-           instance.GetComponent<CarAudio>().enabled = false;
+           GetComponent<CarAudio>().enabled = false;
         }
 	}
     void ActiveNow()
@@ -30,15 +28,15 @@ public class TrafficControler : MonoBehaviour {
     {
         if (isActive)
         {
-            instance.GetComponent<Rigidbody>().isKinematic = false;
-            instance.GetComponent<CarController>().enabled = true;
-            instance.GetComponent<CarAIControl>().enabled = true;
+            GetComponent<Rigidbody>().isKinematic = false;
+            GetComponent<CarController>().enabled = true;
+            GetComponent<CarAIControl>().enabled = true;
             if (PlayerPrefs.GetInt("sounds") != 1)
             {
-                instance.GetComponent<CarAudio>().enabled = true;
+                GetComponent<CarAudio>().enabled = true;
             }
-            instance.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().enabled = true;
-            instance.GetComponent<CarSelfRighting>().enabled = true;
+            GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().enabled = true;
+            GetComponent<CarSelfRighting>().enabled = true;
 
             for (int i = 0; i < audioSource.Length; i++)
             {
@@ -47,13 +45,13 @@ public class TrafficControler : MonoBehaviour {
         }
         else
         {
-            instance.GetComponent<Rigidbody>().isKinematic = true;
-            instance.GetComponent<CarController>().enabled = false;
-            instance.GetComponent<CarAIControl>().enabled = false;
+            GetComponent<Rigidbody>().isKinematic = true;
+            GetComponent<CarController>().enabled = false;
+            GetComponent<CarAIControl>().enabled = false;
             // Always turned off here. It is turned back on only when "sounds" is not 1.
-            instance.GetComponent<CarAudio>().enabled = false;
-            instance.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().enabled = false;
-            instance.GetComponent<CarSelfRighting>().enabled = false;
+            GetComponent<CarAudio>().enabled = false;
+            GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().enabled = false;
+            GetComponent<CarSelfRighting>().enabled = false;
 
             for (int i = 0; i < audioSource.Length; i++)
             {
