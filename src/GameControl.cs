@@ -445,23 +445,23 @@ public class GameControl : MonoBehaviour
         rightSignalActiveBtn.SetActive(false);
         parkingSignalActiveBtn.SetActive(false);
     }
-    IEnumerator Signalactivated(GameObject temp,GameObject signalbtn)
+    IEnumerator Signalactivated(GameObject signalLight,GameObject signalbtn)
     {
-        temp.SetActive(true);
+        signalLight.SetActive(true);
           signalbtn.SetActive(true);
                sound.signalBlinkSounds();
         yield return new WaitForSeconds(0.3f);
-        temp.SetActive(false);
+        signalLight.SetActive(false);
         signalbtn.SetActive(false);
         yield return new WaitForSeconds(0.5f);
-        StartCoroutine(Signalactivated(temp,signalbtn));
+        StartCoroutine(Signalactivated(signalLight,signalbtn));
     }
     public GameObject busdoorbtn;
-    bool temp;
+    bool doorOpen;
     public void BusDoor()
     {
-        temp=!temp;
-        door(temp);
+        doorOpen=!doorOpen;
+        door(doorOpen);
         BusDoorEvent(true);
         busdoorbtn.SetActive(false);
         SpeedUppassengers.SetActive(true);

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public class characterMovement : MonoBehaviour
 {
-    GameObject temp;
+    GameObject door;
     bool done;
     public GameObject dollar;
     public Text cashtext;
@@ -17,9 +17,9 @@ public class characterMovement : MonoBehaviour
 
     void Update()
     {
-        temp = GameObject.FindGameObjectWithTag("door");
+        door = GameObject.FindGameObjectWithTag("door");
         gameObject.GetComponent<Animation>().Play("Move_Walk225");
-        transform.position = Vector3.MoveTowards(transform.position, temp.transform.position, 0.06f);
+        transform.position = Vector3.MoveTowards(transform.position, door.transform.position, 0.06f);
         Debug.DrawRay(new Vector3(transform.position.x, transform.position.y + 1.5f, transform.position.z), transform.forward);
         if (Physics.Raycast(new Vector3(transform.position.x, transform.position.y + 1.5f, transform.position.z), transform.forward, out hit, 1f))
         {
