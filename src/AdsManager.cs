@@ -14,7 +14,7 @@ public class AdsManager : MonoBehaviour
     static BannerView bannerView;
     static GoogleMobileAds.Api.InterstitialAd interstitial;
     bool isHandleEvents;
-    bool isHandlleChartboostEvent;
+    bool isHandleChartboostEvent;
     [Header("******Check if rewarded Video is Required******")]
     public bool RewardedVideoActive;
     [Header("******Enable for test ads******")]
@@ -26,11 +26,11 @@ public class AdsManager : MonoBehaviour
 
     public bool isTALDATEC;
 
-    private string bees_PrivacyPloicyURL = "https://privacy.example/policy-a";
+    private string bees_PrivacyPolicyURL = "https://privacy.example/policy-a";
 
-    private string coder_PrivacyPloicyURL = "https://privacy.example/policy-b";
+    private string coder_PrivacyPolicyURL = "https://privacy.example/policy-b";
 
-    private string TALDATEC_PrivacyPloicyURL = "https://privacy.example/policy-c";
+    private string TALDATEC_PrivacyPolicyURL = "https://privacy.example/policy-c";
 
     [Header("******Android Ad ids******")]
     public string BannerAndroidId = string.Empty;
@@ -380,10 +380,10 @@ public class AdsManager : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("remove_ads") != 1)
         {
-            if (!isHandlleChartboostEvent)
+            if (!isHandleChartboostEvent)
             {
                 SetChartboostEvents();
-                isHandlleChartboostEvent = true;
+                isHandleChartboostEvent = true;
             }
             Chartboost.showInterstitial(CBLocation.Default);
         }
@@ -473,19 +473,19 @@ public class AdsManager : MonoBehaviour
     //Request Interstitial
     void RequestInterstitial()
     {
-        string addIntersial = string.Empty;
+        string interstitialId = string.Empty;
 
         if (TestAdsEnable)
-            addIntersial = "ca-app-pub-3940256099942544/1033173712";
+            interstitialId = "ca-app-pub-3940256099942544/1033173712";
         else
         {
 
-            addIntersial = InterstitialAndroidId;
+            interstitialId = InterstitialAndroidId;
         }
 
         //Create Interstitial
         if (interstitial != null) { interstitial.Destroy(); }
-        interstitial = new GoogleMobileAds.Api.InterstitialAd(addIntersial);
+        interstitial = new GoogleMobileAds.Api.InterstitialAd(interstitialId);
         interstitial.OnAdLoaded += HandleOnAdLoaded;
         interstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
         interstitial.OnAdOpening += HandleOnAdOpened;
@@ -564,15 +564,15 @@ public class AdsManager : MonoBehaviour
     {
         if (is3BeesGame)
         {
-            Application.OpenURL(bees_PrivacyPloicyURL);
+            Application.OpenURL(bees_PrivacyPolicyURL);
         }
         else if (is3CoderGame)
         {
-            Application.OpenURL(coder_PrivacyPloicyURL);
+            Application.OpenURL(coder_PrivacyPolicyURL);
         }
         else if (isTALDATEC)
         {
-            Application.OpenURL(TALDATEC_PrivacyPloicyURL);
+            Application.OpenURL(TALDATEC_PrivacyPolicyURL);
         }
     }
 }

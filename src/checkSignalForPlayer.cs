@@ -7,8 +7,8 @@ public class checkSignalForPlayer : MonoBehaviour
     RaycastHit hit;
     public float distance;
     public float distance1;
-    bool detctSignal;
-    bool detctSignal1;
+    bool detectSignal;
+    bool detectSignal1;
     void Start()
     {
         
@@ -19,9 +19,9 @@ public class checkSignalForPlayer : MonoBehaviour
         if(Physics.Raycast(transform.position,transform.forward,out hit,distance))
         {
             
-            if(hit.collider.tag == "sigstop" && !detctSignal)
+            if(hit.collider.tag == "sigstop" && !detectSignal)
             {
-                detctSignal = true;
+                detectSignal = true;
                 Debug.Log("stop now");
                 if (hit.collider.gameObject.transform.parent.transform.GetChild(0).gameObject.activeSelf)
                 {
@@ -41,14 +41,14 @@ public class checkSignalForPlayer : MonoBehaviour
         else
         {
             Debug.Log("chalta reh");
-            detctSignal = false;
+            detectSignal = false;
         }
 
         if(Physics.Raycast(transform.position,transform.forward,out hit,distance1))
         {
-            if(hit.collider.tag == "sigstop" && !detctSignal1)
+            if(hit.collider.tag == "sigstop" && !detectSignal1)
             {
-                detctSignal1 = true;
+                detectSignal1 = true;
                 if (hit.collider.gameObject.transform.parent.transform.GetChild(0).gameObject.activeSelf)
                 {
                    Debug.Log("gameover");
@@ -64,10 +64,10 @@ public class checkSignalForPlayer : MonoBehaviour
 
             }
         }
-        else if (detctSignal==false)
+        else if (detectSignal==false)
         {
             Debug.Log("chalta reh");
-            detctSignal1 = false;
+            detectSignal1 = false;
         }
        
     }

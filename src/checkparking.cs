@@ -61,7 +61,7 @@ public class checkparking : MonoBehaviour
                 GetComponent<VehicleAudio>().enabled = false;
                 controllers.BreakButtonPressed();
                 campos.RotateCam(gameObject);
-                StartCoroutine(gamecolpete());
+                StartCoroutine(gamecomplete());
             }
             else
             {
@@ -109,17 +109,17 @@ public class checkparking : MonoBehaviour
         }
         else
         {
-            StartCoroutine(parkaccessfalse());
+            StartCoroutine(parksuccessfalse());
              StopCoroutine("characterDelay");
             count=0;
         }
     }
-    IEnumerator parkaccessfalse()
+    IEnumerator parksuccessfalse()
     {
         yield return new WaitForSeconds(2.0f);
         parksucces = false;
     }
-    IEnumerator gamecolpete()
+    IEnumerator gamecomplete()
     {
         yield return new WaitForSeconds(1.5f);
         gamecond.LevelComplete();

@@ -313,12 +313,12 @@ public class vehicleSelection : MonoBehaviour
         {
             AdsManager.instance.ShowRewardedVideo();
             watchvideorun = true;
-            RecieveReward();
+            ReceiveReward();
             Invoke("resetVeriable",12f);
         }
     }
 
-    void RecieveReward()
+    void ReceiveReward()
     {
         PlayerPrefs.SetInt("cash", PlayerPrefs.GetInt("cash") + 500);
         setcash();
