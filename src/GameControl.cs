@@ -62,7 +62,7 @@ public class GameControl : MonoBehaviour
         }
         if (PlayerPrefs.GetInt("shadows")==1)
         {
-            directionalLight.GetComponent<Light>().shadows=LightShadows.None;
+            directionalLight.shadows=LightShadows.None;
         }
         AudioListener.volume = 1f;
         AdsManager.instance.HideBanner();
