@@ -16,7 +16,7 @@ public class vehicleSelection : MonoBehaviour
     public Text cashtext;
     public Text vehicleprice;
     public GameObject Buybtn;
-    int vehiclecount;
+    int vehiclenum;
     public int[] vehicleprices;
     public SoundManager sound;
     public string UnlockAllBuses_Product_id;
@@ -41,7 +41,7 @@ public class vehicleSelection : MonoBehaviour
     void Start()
     {
         // Every visit resets the selection to vehicle 0 and marks it owned, matching
-        // vehiclecount's starting value of 0.
+        // vehiclenum's starting value of 0.
         PlayerPrefs.SetInt("vehicle", 0);
         PlayerPrefs.SetInt("vehicle0lock", 1);
         setcash();
@@ -138,7 +138,7 @@ public class vehicleSelection : MonoBehaviour
                 {
                     Buybtn.SetActive(true);
                     vehiclelock.SetActive(true);
-                    vehicleprice.text = vehicleprices[vehiclecount].ToString();
+                    vehicleprice.text = vehicleprices[vehiclenum].ToString();
 
                 }
             }
@@ -159,12 +159,12 @@ public class vehicleSelection : MonoBehaviour
     public void BuyBtn(GameObject obj)
     {
         sound.ButtonClickSound();
-        if (PlayerPrefs.GetInt("cash") >= vehicleprices[vehiclecount])
+        if (PlayerPrefs.GetInt("cash") >= vehicleprices[vehiclenum])
         {
             // Deducts the price and saves ownership. SetLock then hides the buy button for this
             // bus.
-            PlayerPrefs.SetInt("cash", (PlayerPrefs.GetInt("cash") - vehicleprices[vehiclecount]));
-            PlayerPrefs.SetInt("vehicle" + vehiclecount + "lock", 1);
+            PlayerPrefs.SetInt("cash", (PlayerPrefs.GetInt("cash") - vehicleprices[vehiclenum]));
+            PlayerPrefs.SetInt("vehicle" + vehiclenum + "lock", 1);
             setcash();
             SetLock();
             ConratulationDialoge.SetActive(true);
@@ -247,22 +247,22 @@ public class vehicleSelection : MonoBehaviour
         sound.ButtonClickSound();
         // Buttons shrink to 0.8 on press, and ButtonReleased restores them to 1.
         obj.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-        vehicle.transform.GetChild(vehiclecount).gameObject.SetActive(false);
+        vehicle.transform.GetChild(vehiclenum).gameObject.SetActive(false);
         // Wraps to the first vehicle after the last. PrevVehicle wraps the other way.
-        if (vehiclecount + 1 <= vehicle.transform.childCount - 1)
+        if (vehiclenum + 1 <= vehicle.transform.childCount - 1)
         {
-            vehiclecount += 1;
+            vehiclenum += 1;
         }
         else
         {
-            vehiclecount = 0;
+            vehiclenum = 0;
         }
-        vehicle.transform.GetChild(vehiclecount).gameObject.SetActive(true);
+        vehicle.transform.GetChild(vehiclenum).gameObject.SetActive(true);
         // Saved even when the vehicle is locked. Play checks the lock before leaving.
-        PlayerPrefs.SetInt("vehicle", vehiclecount);
+        PlayerPrefs.SetInt("vehicle", vehiclenum);
 
         SetLock();
-        SetProperties(vehiclecount);
+        SetProperties(vehiclenum);
         
     }
     public void PrevVehicle(GameObject obj)
@@ -270,20 +270,20 @@ public class vehicleSelection : MonoBehaviour
 
         sound.ButtonClickSound();
         obj.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-        vehicle.transform.GetChild(vehiclecount).gameObject.SetActive(false);
-        if (vehiclecount - 1 >= 0)
+        vehicle.transform.GetChild(vehiclenum).gameObject.SetActive(false);
+        if (vehiclenum - 1 >= 0)
         {
-            vehiclecount -= 1;
+            vehiclenum -= 1;
         }
         else
         {
-            vehiclecount = vehicle.transform.childCount - 1;
+            vehiclenum = vehicle.transform.childCount - 1;
         }
-        vehicle.transform.GetChild(vehiclecount).gameObject.SetActive(true);
-        PlayerPrefs.SetInt("vehicle", vehiclecount);
+        vehicle.transform.GetChild(vehiclenum).gameObject.SetActive(true);
+        PlayerPrefs.SetInt("vehicle", vehiclenum);
 
         SetLock();
-        SetProperties(vehiclecount);
+        SetProperties(vehiclenum);
         
     }
     public void Play(GameObject obj)
