@@ -21,7 +21,7 @@ public class checkparking : MonoBehaviour
     bool done;
     public CameraController campos;
     bool passengerloaded;
-    bool done1;
+    bool controlsHeld;
     public GameControl controllers;
     int count;
     void Start()
@@ -67,7 +67,7 @@ public class checkparking : MonoBehaviour
             {
                 campos.SetDefaultCam(gameObject);
                 parksucces = true;
-                done1 = true;
+                controlsHeld = true;
                 StartCoroutine(characterDelay());
             }
         }
@@ -87,9 +87,9 @@ public class checkparking : MonoBehaviour
             done = false;
 
         }
-        else if (done1)
+        else if (controlsHeld)
         {
-            done1 = false;
+            controlsHeld = false;
             controls.SetActive(true);
             GetComponent<RigidbodyPause>().pause = true;
             GetComponent<RigidbodyPause>().pause = false;
